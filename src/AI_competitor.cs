@@ -65,6 +65,7 @@ public class AI_competitor : MonoBehaviour {
 			control.SpeedDown();
 		} else if(collisionImminenteCount < (checkAngle*2.0f/stepCheckAngle)*0.1f && Time.time - lastTimeBoost-control.dureeBoost > minimumTimeBoostInterval) {
 			control.Boost();
+			lastTimeBoost = Time.time;
 		}
 		control.TurnAI(checkSpeed);
 	}

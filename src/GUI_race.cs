@@ -126,6 +126,7 @@ public class GUI_race : MonoBehaviour {
 				}
 				Debug.Log("TRANSITION !");
 				poc.GetComponent<LeaderBoardSample>().enabled = true;
+				Instantiate(Resources.Load("Popup",typeof(GameObject)));
 			}
 		}
 	}
