@@ -29,15 +29,8 @@ namespace UnityEngine {
 		}
 
 		public static Object Instantiate(Object original) { return Engine.Instancier((GameObject)original); }
-		public static void Destroy(Object o) {
-			GameObject g = o as GameObject;
-			if (g != null) Engine.Detruire(g);
-			else ((Component)o).gameObject.composants.Remove((Component)o);
-		}
-		public static void DontDestroyOnLoad(Object o) {
-			GameObject g = o as GameObject ?? ((Component)o).gameObject;
-			g.transform.racine.gameObject.garder = true;
-		}
+		public static void Destroy(Object o) { Engine.Detruire((GameObject)o); }
+		public static void DontDestroyOnLoad(Object o) { ((Component)o).transform.racine.gameObject.garder = true; }
 		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
 		public static T[] FindObjectsOfType<T>() where T : Object {
 			return Engine.Actifs().SelectMany(g => g.composants.OfType<T>()).ToArray();
