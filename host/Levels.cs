@@ -129,9 +129,8 @@ public static class Levels {
 		DragonFlyControl control = df.gameObject.AddComponent<DragonFlyControl>();
 		control.gamer = gamer;
 		control.megaFollow = follow;
-		df.gameObject.AddComponent<CollideMe>();
+		CollideMe collide = df.gameObject.AddComponent<CollideMe>();
 		if(gamer) {
-			CollideMe collide = df.GetComponent<CollideMe>();
 			df.gameObject.AddComponent<AudioSource>();
 			collide.contact1 = Clip("contact1");
 			collide.contact2 = Clip("contact2");
