@@ -40,7 +40,8 @@ public static class GameHost {
 				Engine.Frame();
 				break;
 			case "tap":
-				Tap(argument);
+			case "click":
+				Tap(argument, mots[0] == "click");
 				break;
 			case "wait":
 				int images = (int)Math.Round(double.Parse(argument, CultureInfo.InvariantCulture)/Engine.pas);
@@ -58,13 +59,13 @@ public static class GameHost {
 			case "":
 				break;
 			default:
-				Console.WriteLine("commands: key NAME, hold NAME, release NAME, tap OBJECT, wait SECONDS, show");
+				Console.WriteLine("commands: key NAME, hold NAME, release NAME, tap OBJECT, click OBJECT, wait SECONDS, show");
 				break;
 		}
 	}
 
-	// A touch that begins on the object's place on screen and ends the next frame.
-	static void Tap (string nom) {
+	// A touch, or a left mouse click, that begins on the object's place on screen and ends the next frame.
+	static void Tap (string nom, bool souris) {
 		GameObject objet = GameObject.Find(nom);
 		if(objet == null) {
 			Console.WriteLine("nothing named " + nom + " on screen");
@@ -79,8 +80,13 @@ public static class GameHost {
 			Camera cam = objet.transform.GetComponentInParent<Camera>() ?? Camera.main;
 			position = cam.WorldToScreenPoint(objet.collider.bounds.center);
 		}
-		Input.touches.Add(new Touch { position = position, phase = TouchPhase.Began });
-		Input.touchesSuivantes.Add(new Touch { position = position, phase = TouchPhase.Ended });
+		if(souris) {
+			Input.mousePosition = position;
+			Input.souris = true;
+		} else {
+			Input.touches.Add(new Touch { position = position, phase = TouchPhase.Began });
+			Input.touchesSuivantes.Add(new Touch { position = position, phase = TouchPhase.Ended });
+		}
 		Engine.Frame();
 	}
 }

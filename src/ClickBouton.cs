@@ -18,7 +18,7 @@ public class ClickBouton : MonoBehaviour {
 	protected virtual void Update () {
 		if((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began) || Input.GetMouseButtonDown(0)){
 			RaycastHit hit;
-			Ray ray = gui_cam.ScreenPointToRay(Input.GetTouch(0).position);
+			Ray ray = gui_cam.ScreenPointToRay(Input.touchCount > 0 ? (Vector3)Input.GetTouch(0).position : Input.mousePosition);
 			if(Physics.Raycast(ray, out hit, Mathf.Infinity) && hit.collider==collider && mat.GetFloat("_alpha")==1f) {
 				t0 = Time.time;
 				mat.SetTextureOffset("_node2", new Vector2(0, 0.5f));

@@ -32,7 +32,7 @@ public class ClickBouton_Play : ClickBouton {
 		}
 		if((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began) || Input.GetMouseButtonDown(0)){
 			RaycastHit hit;
-			Ray ray = gui_cam.ScreenPointToRay(Input.GetTouch(0).position);
+			Ray ray = gui_cam.ScreenPointToRay(Input.touchCount > 0 ? (Vector3)Input.GetTouch(0).position : Input.mousePosition);
 			if(Physics.Raycast(ray, out hit, Mathf.Infinity) && hit.collider==collider && mat.GetFloat("_alpha")==1f) {
 				if(slideshow!=null && slideshow.isAvailable()) {
 					if(!clicked) {

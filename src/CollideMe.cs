@@ -59,6 +59,10 @@ public class CollideMe : MonoBehaviour {
 		switch (collision.transform.tag) { 
 
 			default: 
+				if(lastCollider != null) {	// l'obstacle touché avant revient tout de suite
+					lastCollider.enabled = true;
+					(lastCollider.gameObject.renderer==null ? lastCollider.transform.parent.FindChild("Tronc").renderer : lastCollider.renderer).material.SetFloat("_alpha", 1f);
+				}
 				collision.collider.enabled = false;
 				lastCollider = collision;
 				t0 = Time.time;
@@ -86,7 +90,7 @@ public class CollideMe : MonoBehaviour {
 	IEnumerator Ralentissement() {
 		controler.Stop();
 		if (controler.gamer) {	// Un seul son de colision
-			int rdm = Mathf.RoundToInt(Random.Range(0,2));
+			int rdm = Mathf.RoundToInt(Random.Range(0,contacts.Count));
 			audiosource.clip = contacts[rdm];
 			audiosource.Play();
 		}

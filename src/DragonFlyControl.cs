@@ -132,8 +132,8 @@ public class DragonFlyControl : MonoBehaviour {
 	    megaFollow.rotate = new Vector3(0, 0, orientation);
 	
 	    if (jump == 2) {
-	        transform.localPosition = new Vector3(transform.localPosition.x, EaseIn (Time.time - t1, startPos1, hoverOffset, jumpTime * 2), transform.localPosition.z);
-	        if (transform.localPosition.y <= hoverOffset) {
+	        transform.localPosition = new Vector3(transform.localPosition.x, EaseIn (Time.time - t1, startPos1, hoverOffset - startPos1, jumpTime * 2), transform.localPosition.z);
+	        if (Time.time - t1 >= jumpTime * 2) {
 	            jump = 0;
 	        }
 	    }

@@ -52,7 +52,7 @@ public class GUI_choose_dragonfly : MonoBehaviour {
 	// Update is called once per frame
 	protected virtual void Update () {
 		if((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began) || Input.GetMouseButtonDown(0)){
-			Ray ray = gui_cam.ScreenPointToRay(Input.GetTouch(0).position);
+			Ray ray = gui_cam.ScreenPointToRay(Input.touchCount > 0 ? (Vector3)Input.GetTouch(0).position : Input.mousePosition);
 			RaycastHit hit;
 			if(Physics.Raycast(ray, out hit, Mathf.Infinity)){
 				if(hit.collider.transform == left.transform) {	

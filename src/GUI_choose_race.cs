@@ -32,7 +32,7 @@ public class GUI_choose_race : GUI_choose_dragonfly {
 		PRESETS.currentRace = SlideShow.currentSlide;
 
 		if((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began) || Input.GetMouseButtonDown(0)){
-			Ray ray = gui_cam.ScreenPointToRay(Input.GetTouch(0).position);
+			Ray ray = gui_cam.ScreenPointToRay(Input.touchCount > 0 ? (Vector3)Input.GetTouch(0).position : Input.mousePosition);
 			RaycastHit hit = new RaycastHit();
 			if (Physics.Raycast(ray, out hit)) {
 				if(hit.collider.transform == left.transform){

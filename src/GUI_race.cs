@@ -44,6 +44,9 @@ public class GUI_race : MonoBehaviour {
 			}catch(System.Exception e){
 				continue;
 			}
+			if(gg == null){
+				continue;
+			}
 			if(gg.gamer){
 				listeJoueurs.Add(new KeyValuePair<string,MegaShapeFollow>("gamer",i_follow));
 			}else{
@@ -145,8 +148,8 @@ public class GUI_race : MonoBehaviour {
 		gaucheTap = false;
 		droiteTap = false;
 
-		if((Input.touchCount > 0 || Input.GetMouseButton(0))){
-			Ray ray = gui_cam.ScreenPointToRay(Input.GetTouch(0).position);
+		if((Input.touchCount > 0 || Input.GetMouseButton(0) || Input.GetMouseButtonUp(0))){
+			Ray ray = gui_cam.ScreenPointToRay(Input.touchCount > 0 ? (Vector3)Input.GetTouch(0).position : Input.mousePosition);
 			RaycastHit hit = new RaycastHit();
 			if (Physics.Raycast(ray, out hit)) {
 				if(hit.collider.transform == left.transform){
@@ -166,7 +169,7 @@ public class GUI_race : MonoBehaviour {
 					Pause();
 				}
 			}
-			if(Input.GetTouch(0).phase == TouchPhase.Ended){
+			if(Input.touchCount > 0 ? Input.GetTouch(0).phase == TouchPhase.Ended : Input.GetMouseButtonUp(0)){
 				control.Turn(0);
 			}
 		}

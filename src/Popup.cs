@@ -40,13 +40,13 @@ public class Popup : MonoBehaviour {
 		if((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began) || Input.GetMouseButtonDown(0)){
 
 			if(yes != null){
-				if (yes.HitTest(Input.GetTouch(0).position) && !clicked){
+				if (yes.HitTest(Input.touchCount > 0 ? (Vector3)Input.GetTouch(0).position : Input.mousePosition) && !clicked){
 					clicked = true;
 					yes.texture = texture_bouton_on;
 					Application.LoadLevel(Application.levelCount-1);
 				}
 			}
-			if (no.HitTest(Input.GetTouch(0).position) && !clicked){
+			if (no.HitTest(Input.touchCount > 0 ? (Vector3)Input.GetTouch(0).position : Input.mousePosition) && !clicked){
 				clicked = true;
 				no.texture = texture_bouton_on;
 				PRESETS.currentRace = 0;

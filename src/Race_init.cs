@@ -69,7 +69,7 @@ public class Race_init : MonoBehaviour {
 		if(asyncOpe == null){
 			yield break;
 		}
-		while(!asyncOpe.isDone){
+		while(asyncOpe.progress < 0.9f){
 			Debug.Log("asyncOpe n'est pas done...");
 			yield return null;
 		}

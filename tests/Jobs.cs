@@ -41,6 +41,8 @@ public class Jobs {
 		Jeu.Jouer("wait 0.02");
 		Assert.Equal(1, PRESETS.currentDF);
 		Assert.Equal("body_blue", Jeu.Texture("Corps"));
+		Assert.Contains("[sound] Woosh", Jeu.Jouer("click RIGHT"));
+		Assert.Equal(2, PRESETS.currentDF);
 	}
 
 	[Fact]
@@ -55,6 +57,9 @@ public class Jobs {
 		Assert.NotEqual(Vector3.zero, PRESETS.camera_transform_position);
 		Assert.Equal(PRESETS.camera_transform_position, Camera.main.transform.position);
 		Assert.True(PRESETS.camera_transform_rotaton == Camera.main.transform.rotation);
+		Jeu.Lancer();
+		Assert.Contains("[sound] Water drop", Jeu.Jouer("wait 0.5", "click Play", "wait 0.02"));
+		Assert.Equal(1, Application.loadedLevel);
 	}
 
 	[Fact]
@@ -70,6 +75,8 @@ public class Jobs {
 		Jeu.Jouer("tap LEFT", "wait 3");
 		Assert.Equal(0, SlideShow.currentSlide);
 		Assert.Equal(place, gui.WorldToScreenPoint(Jeu.Objet("slide 1").transform.position).x, 0.5f);
+		Jeu.Jouer("click RIGHT", "wait 0.02");
+		Assert.Equal(1, SlideShow.currentSlide);
 		Jeu.Jouer("tap BACK", "wait 0.02");
 		Assert.Equal(0, Application.loadedLevel);
 	}
@@ -105,6 +112,9 @@ public class Jobs {
 		Transform racine = Jeu.Objet("Joueur").transform;
 		Assert.Equal(df.min_speed, df.speed, 3);
 		Assert.True(racine.position.z > 1);
+		// A mouse click on an arrow turns while it is down, and no longer once it is up.
+		Jeu.Jouer("click LEFT", "wait 1");
+		Assert.InRange(racine.GetComponent<MegaShapeFollow>().rotate.z, 0.001f, 5);
 		Jeu.Jouer("hold left", "wait 1", "release left", "wait 0.5");
 		Assert.True(racine.GetComponent<MegaShapeFollow>().rotate.z > 10);
 		Assert.True(racine.position.x < 499);
@@ -140,7 +150,9 @@ public class Jobs {
 	public void J9_Collisions () {
 		Jeu.Course(2);
 		DragonFlyControl df = Jeu.Joueur();
-		Jeu.Attendre(() => df.transform.localPosition.y > 0.8f, 8);
+		Jeu.Attendre(() => df.transform.localPosition.y > 0.7f, 8);
+		Jeu.Jouer("wait 2.2");
+		Assert.InRange(df.transform.localPosition.y, 0.28f, 0.32f);
 		Collider arbre = Object.FindObjectsOfType<Collider>().Single(c => c.name == "Tree collider" && c.transform.position.x == 500);
 		Material tronc = arbre.transform.parent.FindChild("Tronc").renderer.material;
 		string sortie = Jeu.Attendre(() => df.speed < 1, 8);
@@ -184,6 +196,10 @@ public class Jobs {
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(AudioListener.pause);
 		Jeu.Jouer("tap PAUSE", "wait 0.1", "tap no background", "wait 0.1");
+		Assert.Equal(1, Time.timeScale);
+		Jeu.Jouer("click PAUSE", "wait 0.1");
+		Assert.Equal(0, Time.timeScale);
+		Jeu.Jouer("click no background", "wait 0.1");
 		Assert.Equal(1, Time.timeScale);
 		Jeu.Jouer("key return", "wait 0.1", "key right", "wait 0.1");
 		Assert.Equal(0, Application.loadedLevel);

@@ -136,6 +136,23 @@ public class Regles {
 	}
 
 	[Fact]
+	public void Un_obstacle_revient_quand_un_second_est_touche_avant_trois_secondes () {
+		Jeu.Course(2);
+		foreach(AI_competitor ia in Object.FindObjectsOfType<AI_competitor>()) {
+			ia.gameObject.SetActive(false);
+		}
+		DragonFlyControl df = Jeu.Joueur();
+		Collider[] arbres = Object.FindObjectsOfType<Collider>().Where(c => c.name == "Tree collider").ToArray();
+		Jeu.Attendre(() => df.transform.localPosition.y > 0.7f, 8);
+		Jeu.Attendre(() => !arbres[0].enabled, 8);
+		Jeu.Jouer("key space", "wait 0.5", "hold right", "wait 0.16", "release right");
+		Jeu.Attendre(() => !arbres[1].enabled, 2.4f);
+		Jeu.Jouer("wait 4");
+		Assert.All(arbres, c => Assert.True(c.enabled));
+		Assert.True(arbres[0].transform.parent.FindChild("Tronc").renderer.material.GetFloat("_alpha") > 0.9f);
+	}
+
+	[Fact]
 	public void Les_effets_s_eteignent_sous_la_qualite_Good () {
 		Jeu.Course();
 		GameObject camera = Camera.main.gameObject;
@@ -152,6 +169,7 @@ public class Regles {
 	// Each answer of the end popup and of the pause popup leads where it says.
 	[Theory]
 	[InlineData("Popup", "tap no background", 0, true)]
+	[InlineData("Popup", "click yes background", 2, true)]
 	[InlineData("Popup", "key left", 0, false)]
 	[InlineData("Popup", "hold return", 0, false)]
 	[InlineData("Popup", "key right", 2, false)]

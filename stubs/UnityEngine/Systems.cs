@@ -28,12 +28,15 @@ namespace UnityEngine {
 	public static class Input {
 		internal static HashSet<string> enfoncees = new HashSet<string>(), relachees = new HashSet<string>(), aRelacher = new HashSet<string>();
 		internal static List<Touch> touches = new List<Touch>(), touchesSuivantes = new List<Touch>();
+		internal static bool souris, sourisAvant; // the left button, this frame and the one before
 		static readonly string[] noms = { "space", "return", "left", "right" };
 
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
+		public static Vector3 mousePosition { get; internal set; }
+		public static bool GetMouseButton(int button) { return button == 0 && souris; }
+		public static bool GetMouseButtonDown(int button) { return GetMouseButton(button) && !sourisAvant; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && !souris && sourisAvant; }
 		public static bool GetKeyDown(string name) { return enfoncees.Contains(name); }
 		public static bool GetKeyUp(string name) { return relachees.Contains(name); }
 		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(Nom(key)); }
@@ -47,6 +50,8 @@ namespace UnityEngine {
 			aRelacher = new HashSet<string>();
 			touches = touchesSuivantes;
 			touchesSuivantes = new List<Touch>();
+			sourisAvant = souris;
+			souris = false;
 		}
 	}
 
@@ -91,6 +96,8 @@ namespace UnityEngine {
 	public class AsyncOperation {
 		internal int niveau;
 		public bool isDone { get; internal set; }
+		// The stand-in loads a level at once: held back from activation, it stands at 0.9.
+		public float progress { get { return isDone ? 1f : 0.9f; } }
 		public bool allowSceneActivation = true;
 	}
 
