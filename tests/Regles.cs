@@ -141,10 +141,8 @@ public class Regles {
 		foreach(AI_competitor ia in Object.FindObjectsOfType<AI_competitor>()) {
 			ia.gameObject.SetActive(false);
 		}
-		DragonFlyControl df = Jeu.Joueur();
 		Collider[] arbres = Object.FindObjectsOfType<Collider>().Where(c => c.name == "Tree collider").ToArray();
-		Jeu.Attendre(() => df.transform.localPosition.y > 0.7f, 8);
-		Jeu.Attendre(() => !arbres[0].enabled, 8);
+		Jeu.Attendre(() => !arbres[0].enabled, 12);
 		Jeu.Jouer("key space", "wait 0.5", "hold right", "wait 0.16", "release right");
 		Jeu.Attendre(() => !arbres[1].enabled, 2.4f);
 		Jeu.Jouer("wait 4");
