@@ -22,7 +22,6 @@ public class CollideMe : MonoBehaviour {
 	Collider lastCollider;
 	private float alpha = 1f;
 	MegaShapeFollow wayc;
-	static Dictionary <string, int> bd;
 
 	// Use this for initialization
 	void Start () {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 #region Update
 	/*
@@ -27,7 +26,6 @@ public class Race_init : MonoBehaviour {
 	string libellule;
 
 	AsyncOperation asyncOpe;
-	static Dictionary<string, int> bg;
 
 	// Use this for initialization
 	void Start () {
