@@ -41,7 +41,7 @@ public class GUI_race : MonoBehaviour {
 			DragonFlyControl gg;
 			try{
 				gg = i_follow.GetComponentInChildren<DragonFlyControl>();
-			}catch(System.Exception e){
+			}catch(System.Exception){
 				continue;
 			}
 			if(gg == null){
@@ -109,7 +109,7 @@ public class GUI_race : MonoBehaviour {
 				GameObject.Find("BOOST BOUTON").SetActive(false);
 				GameObject.Find("PAUSE").SetActive(false);
 				GameObject.Find("Boosts").SetActive(false);
-			}catch(System.Exception e){
+			}catch(System.Exception){
 			}
 			won = position == 1;
 
