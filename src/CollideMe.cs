@@ -89,8 +89,7 @@ public class CollideMe : MonoBehaviour {
 	IEnumerator Ralentissement() {
 		controler.Stop();
 		if (controler.gamer) {	// Un seul son de colision
-			int rdm = Mathf.RoundToInt(Random.Range(0,contacts.Count));
-			audiosource.clip = contacts[rdm];
+			audiosource.clip = contacts[Random.Range(0,contacts.Count)];
 			audiosource.Play();
 		}
 		yield return new WaitForSeconds(0.5f);

@@ -167,7 +167,6 @@ namespace UnityEngine {
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Tan(float f) { return (float)Math.Tan(f); }
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 	}
 
 	public static class Random {
