@@ -72,8 +72,7 @@ public class DragonFlyControl : MonoBehaviour {
 			return;
 		
 		if(end) {
-			Quaternion lastRot_1 = Quaternion.Euler(0, 0, 0);
-			transform.localRotation = Quaternion.Lerp(transform.localRotation, lastRot_1, Time.deltaTime);
+			transform.localRotation = Quaternion.Lerp(transform.localRotation, Quaternion.identity, Time.deltaTime);
 			megaFollow.speed = Mathf.Lerp(megaFollow.speed, 0, Time.deltaTime);
 			if(gamer) {
 				followMe.transform.localPosition = transform.localPosition;
@@ -127,8 +126,7 @@ public class DragonFlyControl : MonoBehaviour {
 	    SpeedControl();     // choisi le min du speed avec le max_speed
 	    RotationControl();  // choisi le max du angle suivit le min du speed avec le max_angle
 	
-	    Quaternion lastRot = Quaternion.Euler(0, 0, bank);
-	    transform.localRotation = lastRot;
+	    transform.localRotation = Quaternion.Euler(0, 0, bank);
 	    megaFollow.rotate = new Vector3(0, 0, orientation);
 	
 	    if (jump == 2) {
