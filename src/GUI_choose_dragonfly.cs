@@ -57,13 +57,13 @@ public class GUI_choose_dragonfly : MonoBehaviour {
 			if(Physics.Raycast(ray, out hit, Mathf.Infinity)){
 				if(hit.collider.transform == left.transform) {	
                     mouvement = 0; 
-                    getPreviousKey();
+                    previousDragonFly();
 					gaucheTap = true;
 					woosh.Play();
 				}
 				if(hit.collider.transform == right.transform) {
                     mouvement = 0; 
-					getNextKey();
+					nextDragonFly();
 					droiteTap = true;
 					woosh.Play();
 				}
@@ -71,13 +71,13 @@ public class GUI_choose_dragonfly : MonoBehaviour {
 		}
 		if(Input.GetKeyDown("left")) {
             mouvement = 0; 
-			getPreviousKey();
+			previousDragonFly();
 			gaucheTap = true;
 			woosh.Play();
 		}
 		if(Input.GetKeyDown("right")) {
             mouvement = 0; 
-			getNextKey();
+			nextDragonFly();
 			droiteTap = true;
 			woosh.Play();
 		}
@@ -126,15 +126,13 @@ public class GUI_choose_dragonfly : MonoBehaviour {
 		}
 	}
 
-	private void getNextKey()
+	private void nextDragonFly()
 	{
-		int current = (PRESETS.currentDF == PRESETS.dragonFlies.Count - 1) ? 0 : PRESETS.currentDF + 1;
-		PRESETS.currentDF = current;
+		PRESETS.currentDF = (PRESETS.currentDF == PRESETS.dragonFlies.Count - 1) ? 0 : PRESETS.currentDF + 1;
 	}
 
-	private void getPreviousKey()
+	private void previousDragonFly()
 	{
-		int current = (PRESETS.currentDF == 0) ? PRESETS.dragonFlies.Count - 1 : PRESETS.currentDF - 1;
-		PRESETS.currentDF = current;
+		PRESETS.currentDF = (PRESETS.currentDF == 0) ? PRESETS.dragonFlies.Count - 1 : PRESETS.currentDF - 1;
 	}
 }
