@@ -38,16 +38,16 @@ public class GUI_race : MonoBehaviour {
 		MegaShapeFollow[] allMegaShapeFollows =  FindObjectsOfType<MegaShapeFollow>();
 		listeJoueurs = new List<KeyValuePair<string, MegaShapeFollow>>();
 		foreach (MegaShapeFollow i_follow in allMegaShapeFollows){
-			DragonFlyControl gg;
+			DragonFlyControl df;
 			try{
-				gg = i_follow.GetComponentInChildren<DragonFlyControl>();
+				df = i_follow.GetComponentInChildren<DragonFlyControl>();
 			}catch(System.Exception){
 				continue;
 			}
-			if(gg == null){
+			if(df == null){
 				continue;
 			}
-			if(gg.gamer){
+			if(df.gamer){
 				listeJoueurs.Add(new KeyValuePair<string,MegaShapeFollow>("gamer",i_follow));
 			}else{
 				listeJoueurs.Add(new KeyValuePair<string,MegaShapeFollow>("competitor",i_follow));
@@ -59,7 +59,7 @@ public class GUI_race : MonoBehaviour {
 		/// CREATION DE LA BARRE BOOST
 
 		GameObject boost_baseObj = GameObject.Find("Boost_ref");
-		GameObject boost_baseObj2 = GameObject.Find("Boost_idle_ref");
+		GameObject boost_idle_baseObj = GameObject.Find("Boost_idle_ref");
 
 		Bounds bounds_boost = boost_baseObj.collider.bounds;
 		float offset = 0.0f; //en metres
@@ -67,20 +67,20 @@ public class GUI_race : MonoBehaviour {
 
 		for(int i = 0 ; i < control.nombreBoosts ; i++){
 			GameObject instantiatedObj = Instantiate(boost_baseObj) as GameObject;
-			GameObject instantiatedObj2 = Instantiate(boost_baseObj2) as GameObject;
+			GameObject instantiatedIdleObj = Instantiate(boost_idle_baseObj) as GameObject;
 			instantiatedObj.transform.parent = boost_baseObj.transform.parent;
 			instantiatedObj.name = "boost"+i;
 			instantiatedObj.transform.position = boost_baseObj.transform.position;
 			instantiatedObj.transform.rotation = boost_baseObj.transform.rotation;
 			instantiatedObj.transform.localPosition = new Vector3(x0 + i*(bounds_boost.size.z + offset), instantiatedObj.transform.localPosition.y, 1.0f);
 
-			instantiatedObj2.transform.parent = boost_baseObj2.transform.parent;
-			instantiatedObj2.transform.position = boost_baseObj2.transform.position;
-			instantiatedObj2.transform.rotation = boost_baseObj2.transform.rotation;
-			instantiatedObj2.transform.localPosition = new Vector3(instantiatedObj.transform.localPosition.x, instantiatedObj.transform.localPosition.y, 2.0f);
+			instantiatedIdleObj.transform.parent = boost_idle_baseObj.transform.parent;
+			instantiatedIdleObj.transform.position = boost_idle_baseObj.transform.position;
+			instantiatedIdleObj.transform.rotation = boost_idle_baseObj.transform.rotation;
+			instantiatedIdleObj.transform.localPosition = new Vector3(instantiatedObj.transform.localPosition.x, instantiatedObj.transform.localPosition.y, 2.0f);
 		}
 		boost_baseObj.SetActive(false);
-		boost_baseObj2.SetActive(false);
+		boost_idle_baseObj.SetActive(false);
 		
 		boostBouton = GameObject.Find("BOOST BOUTON").transform;
 		pause = GameObject.Find("PAUSE").transform;
