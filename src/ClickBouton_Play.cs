@@ -23,7 +23,7 @@ public class ClickBouton_Play : ClickBouton {
 				}
 			} else {
 				PRESETS.camera_transform_position = Camera.main.transform.position;
-				PRESETS.camera_transform_rotaton = Camera.main.transform.rotation;
+				PRESETS.camera_transform_rotation = Camera.main.transform.rotation;
 				if(!clicked) {
 					clicked = true;
 					Application.LoadLevel(1);
@@ -42,7 +42,7 @@ public class ClickBouton_Play : ClickBouton {
 					}
 				} else {
 					PRESETS.camera_transform_position = Camera.main.transform.position;
-					PRESETS.camera_transform_rotaton = Camera.main.transform.rotation;
+					PRESETS.camera_transform_rotation = Camera.main.transform.rotation;
 					if(!clicked) {
 						clicked = true;
 						Application.LoadLevel(1);

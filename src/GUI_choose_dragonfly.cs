@@ -29,9 +29,9 @@ public class GUI_choose_dragonfly : MonoBehaviour {
 		position = df.position;
 		rend = df.GetComponentInChildren<Renderer>();
 		race_init = FindObjectOfType<Race_init>();
-		if(PRESETS.camera_transform_rotaton!=Quaternion.identity && PRESETS.camera_transform_position!=Vector3.zero) {
+		if(PRESETS.camera_transform_rotation!=Quaternion.identity && PRESETS.camera_transform_position!=Vector3.zero) {
 			Camera.main.transform.position = PRESETS.camera_transform_position;
-			Camera.main.transform.rotation = PRESETS.camera_transform_rotaton;
+			Camera.main.transform.rotation = PRESETS.camera_transform_rotation;
 		}
 		woosh = GameObject.Find("Woosh").GetComponent<AudioSource>();
 		waterDrop = GameObject.Find("Water drop").GetComponent<AudioSource>();

@@ -15,9 +15,9 @@ public class GUI_choose_race : GUI_choose_dragonfly {
 		bouton = FindObjectOfType<ClickBouton_Play>();
 		slideshow = FindObjectOfType<SlideShow>();
 
-		if(PRESETS.camera_transform_rotaton != Quaternion.identity && PRESETS.camera_transform_position != Vector3.zero){
+		if(PRESETS.camera_transform_rotation != Quaternion.identity && PRESETS.camera_transform_position != Vector3.zero){
 			Camera.main.transform.position = PRESETS.camera_transform_position;
-			Camera.main.transform.rotation = PRESETS.camera_transform_rotaton;
+			Camera.main.transform.rotation = PRESETS.camera_transform_rotation;
 		}
 
 		back = GameObject.Find("BACK");

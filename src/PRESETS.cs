@@ -23,7 +23,7 @@ public class PRESETS: MonoBehaviour {
 		new List<string>{ "bodyVert"											,"eye-texture_red","blur_wing_green"			,"dragonfly_wing_vert"}
 	};
 	public static Vector3 camera_transform_position;
-	public static Quaternion camera_transform_rotaton;
+	public static Quaternion camera_transform_rotation;
 	
 	public static int currentDF{
 		get{ return _currentDF; }

@@ -13,7 +13,7 @@ static class Jeu {
 		File.WriteAllText("PlayerPrefs.txt", prefs);
 		PRESETS.freeVersion = false;
 		PRESETS.camera_transform_position = Vector3.zero;
-		PRESETS.camera_transform_rotaton = new Quaternion();
+		PRESETS.camera_transform_rotation = new Quaternion();
 		SlideShow.nombre_de_slides = 6;
 		SlideShow.currentSlide = 0;
 		QualitySettings.currentLevel = QualityLevel.Good;

@@ -56,7 +56,7 @@ public class Jobs {
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.NotEqual(Vector3.zero, PRESETS.camera_transform_position);
 		Assert.Equal(PRESETS.camera_transform_position, Camera.main.transform.position);
-		Assert.True(PRESETS.camera_transform_rotaton == Camera.main.transform.rotation);
+		Assert.True(PRESETS.camera_transform_rotation == Camera.main.transform.rotation);
 		Jeu.Lancer();
 		Assert.Contains("[sound] Water drop", Jeu.Jouer("wait 0.5", "click Play", "wait 0.02"));
 		Assert.Equal(1, Application.loadedLevel);
