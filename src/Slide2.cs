@@ -41,7 +41,7 @@ public class Slide2 : MonoBehaviour {
 					// Slides are laid out with a fixed pitch. With width 10 and gap 5, the third
 					// slide sits at x = 30.
 					slide.transform.localPosition = new Vector3( i *(slideWidth+gap), 0,0);
-			slide.renderer.material.SetTexture("_node2", (Texture) vignettes[i]);
+			slide.renderer.material.SetTexture("_node2", vignettes[i]);
 			slide.name="slide "+(i+1);
 			if(freevers){
 				Debug.Log("GRATUIT");
