@@ -4,11 +4,11 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// One test a job of ../shared/JOBS.md, played through the game host.
+// One test a job of the game, played through the game host.
 public class Jobs {
 
 	[Fact]
-	public void J1_Lancement () {
+	public void Lancement () {
 		Jeu.Lancer("currentDF=3\ncurrentRace=4\nunlockLevel=2");
 		Time.timeScale = 0;
 		AudioListener.pause = true;
@@ -27,7 +27,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J2_Choisir_une_libellule () {
+	public void Choisir_une_libellule () {
 		Jeu.Lancer();
 		Transform modele = Jeu.Objet("DragonFly").transform;
 		Vector3 place = modele.position;
@@ -46,7 +46,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J3_Jouer () {
+	public void Jouer () {
 		Jeu.Lancer();
 		Jeu.Jouer("wait 0.5");
 		Material bouton = Jeu.Objet("Play").renderer.material;
@@ -63,7 +63,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J4_Choisir_une_course () {
+	public void Choisir_une_course () {
 		Jeu.Lancer();
 		Jeu.Jouer("key return", "wait 0.5");
 		Camera gui = Jeu.Objet("GUI Camera").GetComponent<Camera>();
@@ -82,7 +82,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J5_Lancer_une_course () {
+	public void Lancer_une_course () {
 		Jeu.Lancer();
 		Jeu.Jouer("key return", "wait 0.1", "key right", "wait 0.5");
 		string sortie = Jeu.Jouer("tap Play", "wait 0.1");
@@ -92,7 +92,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J6_Compte_a_rebours () {
+	public void Compte_a_rebours () {
 		Jeu.Lancer();
 		Jeu.Jouer("key return", "wait 0.1", "key return", "wait 0.1");
 		string sortie = Jeu.Jouer("wait 3.5");
@@ -105,7 +105,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J7_Voler () {
+	public void Voler () {
 		Jeu.Course();
 		Jeu.Jouer("wait 1");
 		DragonFlyControl df = Jeu.Joueur();
@@ -125,7 +125,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J8_Boost () {
+	public void Boost () {
 		Jeu.Course();
 		Jeu.Jouer("wait 0.5");
 		DragonFlyControl df = Jeu.Joueur();
@@ -147,7 +147,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J9_Collisions () {
+	public void Collisions () {
 		Jeu.Course(2);
 		DragonFlyControl df = Jeu.Joueur();
 		Jeu.Attendre(() => df.transform.localPosition.y > 0.7f, 8);
@@ -167,7 +167,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J10_Concurrents () {
+	public void Concurrents () {
 		Jeu.Course();
 		string sortie = Jeu.Jouer("wait 10");
 		// The tree at (504, 20) stands to the left of IA 3's way: it turns right.
@@ -176,7 +176,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J11_Affichage () {
+	public void Affichage () {
 		Jeu.Course();
 		Jeu.Jouer("key space", "wait 2");
 		Assert.Equal("1/4", Jeu.Objet("Position").GetComponent<GUIText>().text);
@@ -185,7 +185,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J12_Pause () {
+	public void Pause () {
 		Jeu.Course();
 		Jeu.Jouer("key return", "wait 0.1");
 		Assert.NotNull(Jeu.Objet("Popup Pause(Clone)"));
@@ -206,7 +206,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J13_Fin_de_course () {
+	public void Fin_de_course () {
 		Jeu.Course();
 		string sortie = Jeu.Jouer("key space") + Jeu.Attendre(() => Jeu.Objet("Popup(Clone)") != null, 60);
 		Assert.Contains("RACE ENDED", sortie);
@@ -218,7 +218,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J14_Decor () {
+	public void Decor () {
 		Jeu.Lancer();
 		Transform camera = Camera.main.transform, modele = Jeu.Objet("DragonFly").transform;
 		Vector3 pose = camera.position;
